@@ -169,9 +169,9 @@ namespace MG80ParameterTransferTool
             this.label1.AutoSize = true;
             this.label1.Location = new System.Drawing.Point(630, 30);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(149, 12);
+            this.label1.Size = new System.Drawing.Size(107, 12);
             this.label1.TabIndex = 5;
-            this.label1.Text = "Verify parameters (MG80 = PC)";
+            this.label1.Text = "Verify (MG80 = PC)";
             // 
             // btnVerifyParam
             // 

@@ -29,14 +29,14 @@ namespace MG80ParameterTransferTool
             // 
             // progressBar1
             // 
-            this.progressBar1.Location = new System.Drawing.Point(12, 12);
+            this.progressBar1.Location = new System.Drawing.Point(12, 32);
             this.progressBar1.Name = "progressBar1";
             this.progressBar1.Size = new System.Drawing.Size(320, 23);
             this.progressBar1.TabIndex = 0;
             // 
             // lblProgress
             // 
-            this.lblProgress.Location = new System.Drawing.Point(12, 44);
+            this.lblProgress.Location = new System.Drawing.Point(12, 8);
             this.lblProgress.Name = "lblProgress";
             this.lblProgress.Size = new System.Drawing.Size(320, 20);
             this.lblProgress.TabIndex = 1;
@@ -45,7 +45,7 @@ namespace MG80ParameterTransferTool
             // 
             // Form2
             // 
-            this.ClientSize = new System.Drawing.Size(344, 76);
+            this.ClientSize = new System.Drawing.Size(344, 96);
             this.ControlBox = false;
             this.Controls.Add(this.lblProgress);
             this.Controls.Add(this.progressBar1);

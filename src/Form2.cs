@@ -21,7 +21,12 @@ namespace MG80ParameterTransferTool
         /* 進捗表示テキスト */
         public string lblProgressText
         {
-            set { lblProgress.Text = value; }
+            set
+            {
+                lblProgress.Text = value;
+                // 表示を即時更新(進捗通知の間も描画されるように)
+                lblProgress.Refresh();
+            }
         }
     }
 }
