@@ -43,14 +43,14 @@ namespace MG80ParameterTransferTool.Tests
                         f2.Show();
                         Assert.Equal(950, f2.Width);
                         Assert.True(Ctl<Button>(f2, "btnVerifyParam").Visible);
-                        f2.Close();
+                        Close(f2);
                     }
                 }
                 finally
                 {
                     File.Delete(strIni);
                 }
-                f.Close();
+                Close(f);
             }
         }
 

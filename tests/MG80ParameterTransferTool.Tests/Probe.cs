@@ -89,6 +89,15 @@ namespace MG80ParameterTransferTool.Tests
             return Tuple.Create(iRead, iRead == 0 ? (int)Call(f, "iChkParamFile") : 0);
         }
 
+        /// <summary>
+        /// Closes a shown form and removes the log file that its Load made beside the test host.
+        /// </summary>
+        public static void Close(Form1 f)
+        {
+            f.Close();
+            File.Delete((string)Get(f, "LogFileName"));
+        }
+
         /// <summary>Lets the form's messages run until done() or the time is up.</summary>
         public static void Pump(Func<bool> done, int iMillis)
         {

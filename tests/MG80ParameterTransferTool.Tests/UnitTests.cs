@@ -48,7 +48,7 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.True(Ctl<GroupBox>(f, "grpBoxOpe").Enabled);
                 Assert.True(Ctl<Button>(f, "btnDisConnect").Visible);
                 Assert.Contains("Connect!", Log(f));
-                f.Close();
+                Close(f);
             }
         }
 
@@ -64,7 +64,7 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.Contains("UDP Cmd TimeOut", Log(f));
                 Assert.True(Ctl<Button>(f, "btnConnect").Enabled);
                 Assert.Null(Get(f, "udpClient"));
-                f.Close();
+                Close(f);
             }
         }
 
@@ -81,7 +81,7 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.False(Ctl<GroupBox>(f, "grpBoxOpe").Enabled);
                 Assert.True(Ctl<Button>(f, "btnConnect").Visible);
                 Assert.Contains("Disconnect!", Log(f));
-                f.Close();
+                Close(f);
             }
         }
 
