@@ -104,11 +104,8 @@ namespace MG80UnitStub
 
         public void Start()
         {
-            udpServer = new UdpClient();
-            udpServer.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            udpServer.Client.Bind(new IPEndPoint(IPAddress.Any, UDP_PORT));
+            udpServer = new UdpClient(new IPEndPoint(IPAddress.Any, UDP_PORT));
             tcpServer = new TcpListener(ipAdr, TCP_PORT);
-            tcpServer.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             tcpServer.Start();
             vStartThread(vUdpLoop);
             vStartThread(vTcpLoop);
@@ -164,6 +161,8 @@ namespace MG80UnitStub
                 while (true)
                 {
                     TcpClient objClient = tcpServer.AcceptTcpClient();
+                    /* Stop() resets the connection, so that no TIME_WAIT keeps the port from a restart */
+                    objClient.LingerState = new LingerOption(true, 0);
                     lock (lstClient)
                     {
                         lstClient.Add(objClient);
