@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -26,8 +27,7 @@ namespace MG80ParameterTransferTool.Tests
 
                 // The checkbox's handler is wired and drives the MAC write flag.
                 Ctl<CheckBox>(f, "chkSetMacAdr").Checked = true;
-                object st = Get(f, "g_stCmdCntrok");
-                Assert.True((bool)st.GetType().GetField("bWriteMACFlg").GetValue(st));
+                Assert.True((bool)GetIn(f, "g_stCmdCntrok", "bWriteMACFlg"));
 
                 // Every message goes to the list box and to the log file.
                 Call(f, "Addlog", "start test\r\n");
@@ -66,7 +66,7 @@ namespace MG80ParameterTransferTool.Tests
                 SetAt(f, "g_stParamIN_IOM", "B4", "E", 1);
                 SetIn(f, "g_stParamMachineInfo", "SER", "87654321");
 
-                Assert.Equal(Tuple(0, 0), Open(f, Save(f)));
+                Assert.Equal(Tuple.Create(0, 0), Open(f, Save(f)));
                 Assert.Equal(-12345L, GetAt(f, "g_stWorksCompVal", "C3", 2, 1));
                 Assert.Equal("B", GetAt(f, "g_stWorksAxisAdd", "strMainAxis", 2));
                 Assert.Equal("-", GetAt(f, "g_stWorksAxisAdd", "strSubSign", 2));
@@ -74,8 +74,7 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.Equal(" ", GetAt(f, "g_stWorksAxisAdd", "strSubSign", 3));
                 Assert.Equal(999999999L, GetAt(f, "g_stWorksMPreset", "MOffsetVal", 15));
                 Assert.Equal("E", GetAt(f, "g_stWorksIN_IOM", "B4", 1));
-                object st = Get(f, "g_stWorksMachineInfo");
-                Assert.Equal("87654321", st.GetType().GetField("SER").GetValue(st));
+                Assert.Equal("87654321", GetIn(f, "g_stWorksMachineInfo", "SER"));
             }
         }
 
@@ -96,7 +95,7 @@ namespace MG80ParameterTransferTool.Tests
                 xml.Root.Element(strElem).Element(strSub).Value = strValue;
                 xml.Save(strPath);
 
-                Assert.Equal(Tuple(0, -1), Open(f, strPath));
+                Assert.Equal(Tuple.Create(0, -1), Open(f, strPath));
             }
         }
 
@@ -117,7 +116,5 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.Equal(-1, Open(f, strPath).Item1);
             }
         }
-
-        static System.Tuple<int, int> Tuple(int a, int b) => System.Tuple.Create(a, b);
     }
 }

@@ -28,6 +28,13 @@ namespace MG80ParameterTransferTool.Tests
 
         public static T Ctl<T>(Form1 f, string strName) => (T)Get(f, strName);
 
+        /// <summary>Reads one field of a struct field, such as g_stCmdCntrok.iCmdSeqResult.</summary>
+        public static object GetIn(Form1 f, string strStruct, string strField)
+        {
+            object st = Get(f, strStruct);
+            return st.GetType().GetField(strField).GetValue(st);
+        }
+
         /// <summary>Sets one field of a struct field, such as g_stCmdCntrok.bWaitFlg.</summary>
         public static void SetIn(Form1 f, string strStruct, string strField, object v)
         {
@@ -67,8 +74,7 @@ namespace MG80ParameterTransferTool.Tests
             SetIn(f, "g_stCmdCntrok", "iCmdSeqResult", 1);
             SetIn(f, "g_stCmdCntrok", "bWaitFlg", true);
             Call(f, "backgroundWorker1_DoWork", null, new DoWorkEventArgs(null));
-            object st = Get(f, "g_stCmdCntrok");
-            return (int)st.GetType().GetField("iCmdSeqResult").GetValue(st);
+            return (int)GetIn(f, "g_stCmdCntrok", "iCmdSeqResult");
         }
 
         /// <summary>Saves the g_stParam* set to a new file and returns its path.</summary>
