@@ -799,7 +799,7 @@ namespace MG80ParameterTransferTool
                     using (FileStream fs = new FileStream(LogFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                     {
                         string strLog = dtNow.ToString("yyyy/MM/dd HH:mm:ss") + " " + strMsg;
-                        AddText(fs, strLog);
+                        AddText(fs, strLog.EndsWith("\r\n") ? strLog : strLog + "\r\n");
                     }
                 }
             }

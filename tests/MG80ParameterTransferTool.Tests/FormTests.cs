@@ -33,6 +33,10 @@ namespace MG80ParameterTransferTool.Tests
                 Call(f, "Addlog", "start test\r\n");
                 Assert.Contains("start test", Log(f));
                 Assert.Contains("start test", File.ReadAllText(strLog));
+                // An entry without its own line break still ends its line in the file.
+                Call(f, "Addlog", "no break");
+                Call(f, "Addlog", "next");
+                Assert.Contains(File.ReadAllLines(strLog), l => l.EndsWith(" no break"));
 
                 string strIni = (string)Get(f, "AppPath") + INI;
                 File.WriteAllText(strIni, "");
