@@ -158,6 +158,8 @@ namespace MG80ParameterTransferTool
             catch (Exception ex)
             {
                 Addlog(ex.Message);
+                // Connect ボタン有効(戻す)
+                btnConnect.Enabled = true;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -64,6 +65,22 @@ namespace MG80ParameterTransferTool.Tests
                 Assert.Contains("UDP Cmd TimeOut", Log(f));
                 Assert.True(Ctl<Button>(f, "btnConnect").Enabled);
                 Assert.Null(Get(f, "udpClient"));
+                Close(f);
+            }
+        }
+
+        [Fact]
+        public void Connect_LocalPortTaken_ConnectStaysAvailable()
+        {
+            using (Socket sckTaken = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            using (Form1 f = new Form1())
+            {
+                // Mono lets sockets share a port unless one of them refuses it.
+                sckTaken.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+                sckTaken.Bind(new IPEndPoint(IPAddress.Any, 22000));
+                Connect(f);
+                Assert.False(Connected(f));
+                Assert.True(Ctl<Button>(f, "btnConnect").Enabled);
                 Close(f);
             }
         }
