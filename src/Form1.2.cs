@@ -405,6 +405,7 @@ namespace MG80ParameterTransferTool
 
                     // ボタン狀態変更(命令の実行中は操作不可)
                     grpBoxOpe.Enabled = false;
+                    btnDisConnect.Enabled = false;
 
                     // 照合操作初期化
                     g_stCmdCntrok.iCmdSeqStep = 0;
