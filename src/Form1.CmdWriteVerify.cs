@@ -288,7 +288,7 @@ namespace MG80ParameterTransferTool
             // exchange result, with 1 meaning success.
             int ret = 0;
             int iMakeByte = 0;
-            string strValue = g_stWorksNewWork.strIpadr;
+            string strValue = g_stWorksNetWork.strIpadr;
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
             /* 送信コマンド取得*/
@@ -305,7 +305,7 @@ namespace MG80ParameterTransferTool
             // Sends the target subnet mask text unchanged and returns the exchange result.
             int ret = 0;
             int iMakeByte = 0;
-            string strValue = g_stWorksNewWork.strSubnet;
+            string strValue = g_stWorksNetWork.strSubnet;
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
 
@@ -323,7 +323,7 @@ namespace MG80ParameterTransferTool
             // Sends the target gateway text unchanged and returns the exchange result.
             int ret = 0;
             int iMakeByte = 0;
-            string strValue = g_stWorksNewWork.strGateway;
+            string strValue = g_stWorksNetWork.strGateway;
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
 
@@ -798,12 +798,12 @@ namespace MG80ParameterTransferTool
         /********************************************************************/
         private int iCmdVerifyNIP(string strInpBuf, ref string OutBuf)
         {
-            // Compares the address read back from the device (g_stParamNewWork) with the target
-            // (g_stWorksNewWork). The comparison is exact and case-sensitive, so the read must
+            // Compares the address read back from the device (g_stParamNetWork) with the target
+            // (g_stWorksNetWork). The comparison is exact and case-sensitive, so the read must
             // have run after the write for a match to mean anything. It returns 1 on a match; on a
             // mismatch it reports both values and returns DEF_E_ID_VERIFYERR.
             int ret = 0;
-            if (g_stParamNewWork.strIpadr == g_stWorksNewWork.strIpadr)
+            if (g_stParamNetWork.strIpadr == g_stWorksNetWork.strIpadr)
             {
                 ret = 1;
             }
@@ -812,7 +812,7 @@ namespace MG80ParameterTransferTool
                 // ReportProgress throws InvalidOperationException unless the worker is set to
                 // report progress. The message lists the device value first and the target second.
                 backgroundWorker1.ReportProgress(
-                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![IP Addr::" + g_stParamNewWork.strIpadr + "," + g_stWorksNewWork.strIpadr + "]");
+                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![IP Addr::" + g_stParamNetWork.strIpadr + "," + g_stWorksNetWork.strIpadr + "]");
                 ret = DEF_E_ID_VERIFYERR;
             }
             return ret;
@@ -823,14 +823,14 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyNSM(string strInpBuf, ref string OutBuf)
         {
             int ret = 0;
-            if (g_stParamNewWork.strSubnet == g_stWorksNewWork.strSubnet)
+            if (g_stParamNetWork.strSubnet == g_stWorksNetWork.strSubnet)
             {
                 ret = 1;
             }
             else
             {
                 backgroundWorker1.ReportProgress(
-                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![SubnetMask::" + g_stParamNewWork.strSubnet + "," + g_stWorksNewWork.strSubnet + "]");
+                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![SubnetMask::" + g_stParamNetWork.strSubnet + "," + g_stWorksNetWork.strSubnet + "]");
                 ret = DEF_E_ID_VERIFYERR;
             }
             return ret;
@@ -841,14 +841,14 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyNGW(string strInpBuf, ref string OutBuf)
         {
             int ret = 0;
-            if (g_stParamNewWork.strGateway == g_stWorksNewWork.strGateway)
+            if (g_stParamNetWork.strGateway == g_stWorksNetWork.strGateway)
             {
                 ret = 1;
             }
             else
             {
                 backgroundWorker1.ReportProgress(
-                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![DefaultGateWay::" + g_stParamNewWork.strGateway + "," + g_stWorksNewWork.strGateway + "]");
+                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![DefaultGateWay::" + g_stParamNetWork.strGateway + "," + g_stWorksNetWork.strGateway + "]");
                 ret = DEF_E_ID_VERIFYERR;
             }
             return ret;

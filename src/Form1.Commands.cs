@@ -582,7 +582,7 @@ namespace MG80ParameterTransferTool
                 string strData = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp);  //データ取り出し
                 strData = strData.TrimEnd('\0');
                
-                g_stParamNewWork.strIpadr = strData;
+                g_stParamNetWork.strIpadr = strData;
             }
            
             return (iResult);
@@ -605,7 +605,7 @@ namespace MG80ParameterTransferTool
                 string strData = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp);  //データ取り出し
                 strData = strData.TrimEnd('\0');
 
-                g_stParamNewWork.strSubnet = strData;
+                g_stParamNetWork.strSubnet = strData;
             }
 
             return (iResult);
@@ -628,7 +628,7 @@ namespace MG80ParameterTransferTool
                 string strData = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp);  //データ取り出し
                 strData = strData.TrimEnd('\0');
 
-                g_stParamNewWork.strGateway = strData;
+                g_stParamNetWork.strGateway = strData;
             }
 
             return (iResult);

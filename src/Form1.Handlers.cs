@@ -831,9 +831,9 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private void vSetDefaultParam()
         {
-            g_stParamNewWork.strIpadr = TCP_CMD_IP_ADR;
-            g_stParamNewWork.strSubnet = "255.255.255.0";
-            g_stParamNewWork.strGateway = "192.168.100.254";
+            g_stParamNetWork.strIpadr = TCP_CMD_IP_ADR;
+            g_stParamNetWork.strSubnet = "255.255.255.0";
+            g_stParamNetWork.strGateway = "192.168.100.254";
 
             for (int i = 0; i < 16; i++)
             {
@@ -896,9 +896,9 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private void vSetDefaultWorks()
         {
-            g_stWorksNewWork.strIpadr = TCP_CMD_IP_ADR;
-            g_stWorksNewWork.strSubnet = "255.255.255.0";
-            g_stWorksNewWork.strGateway = "192.168.100.254";
+            g_stWorksNetWork.strIpadr = TCP_CMD_IP_ADR;
+            g_stWorksNetWork.strSubnet = "255.255.255.0";
+            g_stWorksNetWork.strGateway = "192.168.100.254";
 
             for (int i = 0; i < 16; i++)
             {

@@ -34,9 +34,9 @@ namespace MG80ParameterTransferTool
                 // looked up.
                 var xmlChild = loadedData.Root;
 
-                g_stWorksNewWork.strIpadr   = xmlChild.Element("Network").Element("IPaddress").Value;
-                g_stWorksNewWork.strSubnet  = xmlChild.Element("Network").Element("SubnetMask").Value;
-                g_stWorksNewWork.strGateway = xmlChild.Element("Network").Element("DefaultGateway").Value;
+                g_stWorksNetWork.strIpadr   = xmlChild.Element("Network").Element("IPaddress").Value;
+                g_stWorksNetWork.strSubnet  = xmlChild.Element("Network").Element("SubnetMask").Value;
+                g_stWorksNetWork.strGateway = xmlChild.Element("Network").Element("DefaultGateway").Value;
 
                 for (i = 0; i < 16; i++)
                 {
@@ -160,9 +160,9 @@ namespace MG80ParameterTransferTool
 
                 strElem = "Network";
                 var xmlNetwork = new XElement(strElem);
-                xmlNetwork.Add(new XElement("IPaddress",      g_stParamNewWork.strIpadr));
-                xmlNetwork.Add(new XElement("SubnetMask",     g_stParamNewWork.strSubnet));
-                xmlNetwork.Add(new XElement("DefaultGateway", g_stParamNewWork.strGateway));
+                xmlNetwork.Add(new XElement("IPaddress",      g_stParamNetWork.strIpadr));
+                xmlNetwork.Add(new XElement("SubnetMask",     g_stParamNetWork.strSubnet));
+                xmlNetwork.Add(new XElement("DefaultGateway", g_stParamNetWork.strGateway));
                 SaveData.Root.Add(xmlNetwork);
 
                 for (i = 0; i < 16; i++)
@@ -273,7 +273,7 @@ namespace MG80ParameterTransferTool
             try
             {
                 String[]   straIPadr;
-                straIPadr = g_stWorksNewWork.strIpadr.Split(new char[1]{'.'});
+                straIPadr = g_stWorksNetWork.strIpadr.Split(new char[1]{'.'});
                 int    ivIPadr = 0;
                 for (i = 0; i < straIPadr.Length; i++)
                 {
@@ -294,7 +294,7 @@ namespace MG80ParameterTransferTool
                 }
 
                 String[]   straSubnet;
-                straSubnet = g_stWorksNewWork.strSubnet.Split(new char[1]{'.'});
+                straSubnet = g_stWorksNetWork.strSubnet.Split(new char[1]{'.'});
                 int    ivSubnet = 0;
                 for (i = 0; i < straSubnet.Length; i++)
                 {
@@ -315,7 +315,7 @@ namespace MG80ParameterTransferTool
                 }
 
                 String[]   straGateway;
-                straGateway = g_stWorksNewWork.strGateway.Split(new char[1]{'.'});
+                straGateway = g_stWorksNetWork.strGateway.Split(new char[1]{'.'});
                 int    ivGateway = 0;
                 for (i = 0; i < straGateway.Length; i++)
                 {

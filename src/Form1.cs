@@ -361,8 +361,8 @@ namespace MG80ParameterTransferTool
         /*		構造体定義                                        */
         /*======================================================*/
         /* WorksParamNetWork */
-        stM80ParamNetWork g_stParamNewWork;
-        stM80ParamNetWork g_stWorksNewWork;
+        stM80ParamNetWork g_stParamNetWork;
+        stM80ParamNetWork g_stWorksNetWork;
 
         /* WorksParamOther */
         public stM80ParamOther g_stParamOther;
