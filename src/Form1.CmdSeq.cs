@@ -171,12 +171,12 @@ namespace MG80ParameterTransferTool
         private int iMG80CmdFunctions()
         {
             int[,] tbl_CmdSeq;
-            int iStep = g_stCmdCntrok.iCmdSeqStep;
+            int iStep = g_stCmdCntrl.iCmdSeqStep;
             int iRet;
             string strInpBuf = null;
             string OutBuf = null;
 
-            switch (g_stCmdCntrok.iCmdSeqKind)
+            switch (g_stCmdCntrl.iCmdSeqKind)
             {
                 case CMD_SEQ_KIND_READ:
                     tbl_CmdSeq = tbl_CmdSeqRead;
@@ -188,9 +188,9 @@ namespace MG80ParameterTransferTool
                     tbl_CmdSeq = tbl_CmdSeqVerify;
                     break;
             }
-            g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeq[iStep, 1];
-            g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeq[iStep, 2];
-            g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeq[iStep, 3];
+            g_stCmdCntrl.iCmdSeqVal1 = tbl_CmdSeq[iStep, 1];
+            g_stCmdCntrl.iCmdSeqVal2 = tbl_CmdSeq[iStep, 2];
+            g_stCmdCntrl.iCmdSeqVal3 = tbl_CmdSeq[iStep, 3];
 
             switch (tbl_CmdSeq[iStep, 0])
             {
@@ -231,7 +231,7 @@ namespace MG80ParameterTransferTool
                 case CMD_ID_WRITE_MCO: iRet = iCmdWriteMCO(strInpBuf, ref OutBuf); break;
                 case CMD_ID_WRITE_UNI: iRet = iCmdWriteUNI(strInpBuf, ref OutBuf); break;
                 /* MACアドレスは「MACアドレス変更」チェック時のみ書込む */
-                case CMD_ID_WRITE_MAC: iRet = g_stCmdCntrok.bWriteMACFlg ? iCmdWriteMAC(strInpBuf, ref OutBuf) : DEF_E_ID_OK; break;
+                case CMD_ID_WRITE_MAC: iRet = g_stCmdCntrl.bWriteMACFlg ? iCmdWriteMAC(strInpBuf, ref OutBuf) : DEF_E_ID_OK; break;
                 case CMD_ID_WRITE_SER: iRet = iCmdWriteSER(strInpBuf, ref OutBuf); break;
                 case CMD_ID_WRITE_SAV: iRet = iCmdWriteSAV(strInpBuf, ref OutBuf); break;
                 case CMD_ID_WRITE_INI: iRet = iCmdWriteINI(strInpBuf, ref OutBuf); break;
@@ -262,11 +262,11 @@ namespace MG80ParameterTransferTool
                 return iRet;
             }
 
-            g_stCmdCntrok.iCmdSeqStep++;
-            if (g_stCmdCntrok.iCmdSeqStep >= g_stCmdCntrok.iCmdSeqStepMax)
+            g_stCmdCntrl.iCmdSeqStep++;
+            if (g_stCmdCntrl.iCmdSeqStep >= g_stCmdCntrl.iCmdSeqStepMax)
             {
                 /* 全ステップ完了 */
-                g_stCmdCntrok.bWaitFlg = false;
+                g_stCmdCntrl.bWaitFlg = false;
             }
             return DEF_E_ID_OK;
         }

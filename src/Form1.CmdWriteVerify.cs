@@ -23,7 +23,7 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             int iMakeByte = 0;
             byte[] byReadData = new byte[32];
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
 
@@ -72,7 +72,7 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             int iMakeByte = 0;
             byte[] byReadData = new byte[32];
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
 
@@ -341,7 +341,7 @@ namespace MG80ParameterTransferTool
             // Writes the polarity and resolution for the index in iCmdSeqVal1.
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // "+" is sent as 0. Any other text, including "-" and null, is sent as 1.
             int iPol = ("+" == g_stWorksInpuresol[iDataM].strPol ? 0 : 1);
             // The resolution is entered counting from 1 and sent counting from 0, so "3" is sent
@@ -364,7 +364,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The reference point setting is parsed as decimal and sent as that number.
             // Non-numeric text throws FormatException.
             int iUseOrgDat = Convert.ToInt32(g_stWorksInpuresol[iDataM].strUseOrg);
@@ -385,7 +385,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The output data setting is parsed as decimal text. Non-numeric text throws
             // FormatException before anything is sent.
             int iPol = (Convert.ToInt32(g_stWorksOutDat[iDataM].strOutDat));
@@ -409,7 +409,7 @@ namespace MG80ParameterTransferTool
             // second term.
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // This uses the same sign coding as polarity: "+" is 0 and anything else is 1.
             int iSign1 = ("+" == g_stWorksAxisAdd[iDataM].strMainSign ? 0 : 1);
             // Axis numbers are hex text, so "A" is sent as 10 and "F" as 15.
@@ -442,7 +442,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The set count is entered counting from 1 and sent counting from 0, so "2" is sent as
             // 1.
             int iKumi = Convert.ToInt32(g_stWorksCompMde[iDataM].strKumi) - 1;
@@ -463,7 +463,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // This value is sent exactly as entered, unlike strKumi, which is shifted down by one.
             int iDan = Convert.ToInt32(g_stWorksCompMde[iDataM].strDan);
 
@@ -486,11 +486,11 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             int iMakeByte = 0;
             long dValue = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // iCmdSeqVal2 and iCmdSeqVal3 count from 1 and are turned into zero-based indices
             // here. For example, set 2 with slot 3 addresses [iDataM, 1].C3.
-            int iDan = g_stCmdCntrok.iCmdSeqVal2 - 1;
-            int iCnt = g_stCmdCntrok.iCmdSeqVal3 - 1;
+            int iDan = g_stCmdCntrl.iCmdSeqVal2 - 1;
+            int iCnt = g_stCmdCntrl.iCmdSeqVal3 - 1;
             // Slots 0 to 3 select C1 to C4. Any other slot leaves dValue at 0, and that 0 is still
             // sent.
             switch (iCnt)
@@ -532,9 +532,9 @@ namespace MG80ParameterTransferTool
             string cInpData = null;
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
-            int iFrame = g_stCmdCntrok.iCmdSeqVal2;
-            int iSentNo = g_stCmdCntrok.iCmdSeqVal3;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
+            int iFrame = g_stCmdCntrl.iCmdSeqVal2;
+            int iSentNo = g_stCmdCntrl.iCmdSeqVal3;
             int iDataL = 0;
             bool bRet = true;
 
@@ -654,7 +654,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The preset is narrowed to int when the command is built, so it must fit in Int32 to
             // be sent as stored.
             long dValue = g_stWorksPreset[iDataM].PresetVal;
@@ -675,7 +675,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The scaled master preset is narrowed to int when sent. For example, 123456 stands
             // for 12.3456, and values beyond the Int32 range wrap.
             long dValue = g_stWorksMPreset[iDataM].MPresetVal;
@@ -697,7 +697,7 @@ namespace MG80ParameterTransferTool
         {
             int ret = 0;
             int iMakeByte = 0;
-            int iDataM = g_stCmdCntrok.iCmdSeqVal1;
+            int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The offset is narrowed to int when sent, so it must fit in Int32.
             long dValue = g_stWorksMPreset[iDataM].MOffsetVal;
 
@@ -860,7 +860,7 @@ namespace MG80ParameterTransferTool
         {
             // iCmdSeqVal1 must be a valid index into both g_stParamInpuresol and
             // g_stWorksInpuresol.
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamInpuresol[iAxis].strPol == g_stWorksInpuresol[iAxis].strPol)
             {
                 return 1;
@@ -877,7 +877,7 @@ namespace MG80ParameterTransferTool
         /********************************************************************/
         private int iCmdVerifyREF(string strInpBuf, ref string OutBuf)
         {
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamInpuresol[iAxis].strUseOrg == g_stWorksInpuresol[iAxis].strUseOrg)
             {
                 return 1;
@@ -897,7 +897,7 @@ namespace MG80ParameterTransferTool
             // cFrame1 turns index 0 to 15 into the letters A to P for the message. A larger index
             // throws while the message is being built.
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamOutDat[iAxis].strOutDat == g_stWorksOutDat[iAxis].strOutDat)
             {
                 return 1;
@@ -915,7 +915,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyADD(string strInpBuf, ref string OutBuf)
         {
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamAxisAdd[iAxis].strMainSign == g_stWorksAxisAdd[iAxis].strMainSign)
             {
                 return 1;
@@ -933,7 +933,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyCMS(string strInpBuf, ref string OutBuf)
         {
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamCompMde[iAxis].strKumi == g_stWorksCompMde[iAxis].strKumi)
             {
                 return 1;
@@ -951,7 +951,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyCMM(string strInpBuf, ref string OutBuf)
         {
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamCompMde[iAxis].strDan == g_stWorksCompMde[iAxis].strDan)
             {
                 return 1;
@@ -971,9 +971,9 @@ namespace MG80ParameterTransferTool
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
             // cDan1 names the value slot in the message, so iCnt must be 0 to 3 when it is used.
             string[] cDan1 = new string[] { "C1", "C2", "C3", "C4" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
-            int iDan = g_stCmdCntrok.iCmdSeqVal2 - 1;
-            int iCnt = g_stCmdCntrok.iCmdSeqVal3 - 1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
+            int iDan = g_stCmdCntrl.iCmdSeqVal2 - 1;
+            int iCnt = g_stCmdCntrl.iCmdSeqVal3 - 1;
             long dValue1 = 0;
             // The two start values differ, so a slot outside 0 to 3 is never counted as a match.
             long dValue2 = -1;
@@ -1021,9 +1021,9 @@ namespace MG80ParameterTransferTool
             string[] cFrame1 = new string[] { "IO1", "IO2" };
             string[] cDan1 = new string[] { "IN", "OUT" };
             string[] cDan2 = new string[] { "B0", "B1", "B2", "B3", "B4", "B5", "B6", "B7" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
-            int iFrame = g_stCmdCntrok.iCmdSeqVal2;
-            int iSentNo = g_stCmdCntrok.iCmdSeqVal3;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
+            int iFrame = g_stCmdCntrl.iCmdSeqVal2;
+            int iSentNo = g_stCmdCntrl.iCmdSeqVal3;
             // The two start values differ, so an entry number outside 0 to 7 never counts as a
             // match.
             string cValue1 = "X";
@@ -1127,7 +1127,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyPSS(string strInpBuf, ref string OutBuf)
         {
             string[] cFrame1 = new string[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P" };
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamPreset[iAxis].PresetVal == g_stWorksPreset[iAxis].PresetVal)
             {
                 return 1;
@@ -1146,7 +1146,7 @@ namespace MG80ParameterTransferTool
         {
             // Compares the scaled longs produced by the read, such as 123456 for "12.3456". A
             // value that failed to parse keeps its earlier content here.
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamMPreset[iAxis].MPresetVal == g_stWorksMPreset[iAxis].MPresetVal)
             {
                 return 1;
@@ -1164,7 +1164,7 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int iCmdVerifyMCO(string strInpBuf, ref string OutBuf)
         {
-            int iAxis = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamMPreset[iAxis].MOffsetVal == g_stWorksMPreset[iAxis].MOffsetVal)
             {
                 return 1;

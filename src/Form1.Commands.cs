@@ -644,7 +644,7 @@ namespace MG80ParameterTransferTool
 
             // iCmdSeqVal1 selects both the slot in the command and the index into the stored
             // arrays, so it must lie within those arrays.
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -697,7 +697,7 @@ namespace MG80ParameterTransferTool
             Int32 iLen;
             Byte[] byTmp = new Byte[32];
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -731,7 +731,7 @@ namespace MG80ParameterTransferTool
             Int32 iLen;
             Byte[] byTmp = new Byte[32];
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -765,7 +765,7 @@ namespace MG80ParameterTransferTool
             Int32 iLen;
             Byte[] byTmp = new Byte[32];
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -855,7 +855,7 @@ namespace MG80ParameterTransferTool
             Byte[] byTmp = new Byte[32];
             string strCms;
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -891,7 +891,7 @@ namespace MG80ParameterTransferTool
             Byte[] byTmp = new Byte[32];
             string strCmm;
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -925,12 +925,12 @@ namespace MG80ParameterTransferTool
             Byte[] byTmp = new Byte[32];
             string strCmv;
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
             // iCmdSeqVal2 and iCmdSeqVal3 are one-based, and subtracting 1 gives the zero-based
             // indices MakeGetCmdCMV expects. For example, 2 and 3 become 1 and 2, which go out
             // again as "2,3".
-            Int32 _iCCnt = g_stCmdCntrok.iCmdSeqVal2 - 1;
-            Int32 _iSCnt = g_stCmdCntrok.iCmdSeqVal3 - 1;
+            Int32 _iCCnt = g_stCmdCntrl.iCmdSeqVal2 - 1;
+            Int32 _iSCnt = g_stCmdCntrl.iCmdSeqVal3 - 1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -985,9 +985,9 @@ namespace MG80ParameterTransferTool
             Byte[] byTmp = new Byte[32];
             string strIomo;
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
-            Int32 iIoKind = g_stCmdCntrok.iCmdSeqVal2;
-            Int32 iBitString = g_stCmdCntrok.iCmdSeqVal3;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
+            Int32 iIoKind = g_stCmdCntrl.iCmdSeqVal2;
+            Int32 iBitString = g_stCmdCntrl.iCmdSeqVal3;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
@@ -1091,7 +1091,7 @@ namespace MG80ParameterTransferTool
             Int32 iLen;
             Byte[] byTmp = new Byte[32];
 
-            Int32 iSlotNo = g_stCmdCntrok.iCmdSeqVal1;
+            Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);

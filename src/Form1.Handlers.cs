@@ -225,11 +225,11 @@ namespace MG80ParameterTransferTool
                     btnDisConnect.Enabled = false;
 
                     // 読込み操作初期化
-                    g_stCmdCntrok.iCmdSeqStep = 0;
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 0;      // 読込み
-                    g_stCmdCntrok.iCmdSeqResult = 1;    // 正常終了
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdCntrl.iCmdSeqStep = 0;
+                    g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
+                    g_stCmdCntrl.iCmdSeqKind = 0;      // 読込み
+                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_READ);
                     // DoWork does not read this argument.
@@ -300,7 +300,7 @@ namespace MG80ParameterTransferTool
 
                 // bWriteMACFlg follows the checkbox, so an extra confirmation is asked only when
                 // the MAC address is to be written too.
-                if (g_stCmdCntrok.bWriteMACFlg)
+                if (g_stCmdCntrl.bWriteMACFlg)
                 {
                     // 「MACアドレス変更」チェック時は書込みを確認
                     DialogResult result = MessageBox.Show(LOG_MSG_CONFRM_WRITE_MAC, LOG_MSG_CONFRM_TITLE,
@@ -330,11 +330,11 @@ namespace MG80ParameterTransferTool
                     btnDisConnect.Enabled = false;
 
                     // 書込み操作初期化
-                    g_stCmdCntrok.iCmdSeqStep = 0;
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 1;      // 書込み
-                    g_stCmdCntrok.iCmdSeqResult = 1;    // 正常終了
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdCntrl.iCmdSeqStep = 0;
+                    g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
+                    g_stCmdCntrl.iCmdSeqKind = 1;      // 書込み
+                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_WRITE);
                     backgroundWorker1.RunWorkerAsync(100);
@@ -408,11 +408,11 @@ namespace MG80ParameterTransferTool
                     btnDisConnect.Enabled = false;
 
                     // 照合操作初期化
-                    g_stCmdCntrok.iCmdSeqStep = 0;
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 2;      // 照合
-                    g_stCmdCntrok.iCmdSeqResult = 1;    // 正常終了
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdCntrl.iCmdSeqStep = 0;
+                    g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
+                    g_stCmdCntrl.iCmdSeqKind = 2;      // 照合
+                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_VERIFY);
                     backgroundWorker1.RunWorkerAsync(100);
@@ -467,7 +467,7 @@ namespace MG80ParameterTransferTool
         private void chkSetMacAdr_CheckedChanged(object sender, EventArgs e)
         {
             // 「MACアドレス変更」チェックボックス
-            g_stCmdCntrok.bWriteMACFlg = (g_stCmdCntrok.bWriteMACFlg) ? false : true;
+            g_stCmdCntrl.bWriteMACFlg = (g_stCmdCntrl.bWriteMACFlg) ? false : true;
         }
 
         #endregion
@@ -606,17 +606,17 @@ namespace MG80ParameterTransferTool
                 {
                     // iMG80CmdFunctions returning 1 means keep going; any other value ends the
                     // sequence and becomes the result that RunWorkerCompleted reports.
-                    while (g_stCmdCntrok.bWaitFlg)
+                    while (g_stCmdCntrl.bWaitFlg)
                     {
                         int iRet = iMG80CmdFunctions();
                         if (iRet != 1)
                         {
-                            g_stCmdCntrok.iCmdSeqResult = iRet;
-                            g_stCmdCntrok.bWaitFlg = false;
+                            g_stCmdCntrl.iCmdSeqResult = iRet;
+                            g_stCmdCntrl.bWaitFlg = false;
                         }
                         // 進捗率
-                        double dStep = g_stCmdCntrok.iCmdSeqStep;
-                        double dStepMax = g_stCmdCntrok.iCmdSeqStepMax;
+                        double dStep = g_stCmdCntrl.iCmdSeqStep;
+                        double dStepMax = g_stCmdCntrl.iCmdSeqStepMax;
                         // Computed in double so the division is not truncated; step 7 of 20 gives
                         // 35.
                         int iPercent = (int)(dStep / dStepMax * 100d);
@@ -631,15 +631,15 @@ namespace MG80ParameterTransferTool
                     e.Result = null;
                     // A failed TCP connect gets its own code; RunWorkerCompleted re-enables the
                     // buttons for this code rather than disconnecting.
-                    g_stCmdCntrok.iCmdSeqResult = DEF_E_ID_TCP_CONERR;
-                    g_stCmdCntrok.bWaitFlg = false;
+                    g_stCmdCntrl.iCmdSeqResult = DEF_E_ID_TCP_CONERR;
+                    g_stCmdCntrl.bWaitFlg = false;
                 }
             }
             catch
             {
                 e.Result = null;
-                g_stCmdCntrok.iCmdSeqResult = DEF_E_ID_IRREG;
-                g_stCmdCntrok.bWaitFlg = false;
+                g_stCmdCntrl.iCmdSeqResult = DEF_E_ID_IRREG;
+                g_stCmdCntrl.bWaitFlg = false;
                 if (objSck != null)
                 {
                     objSck.Dispose();
@@ -679,10 +679,10 @@ namespace MG80ParameterTransferTool
                 form2Instance.Close();
                 form2Instance = null;
 
-                switch (g_stCmdCntrok.iCmdSeqKind)
+                switch (g_stCmdCntrl.iCmdSeqKind)
                 {
                     case 0:     // 読込み
-                        if (g_stCmdCntrok.iCmdSeqResult == 1)
+                        if (g_stCmdCntrl.iCmdSeqResult == 1)
                         {
                             Addlog(LOG_MSG_SUCCESS_READ);
 
@@ -729,7 +729,7 @@ namespace MG80ParameterTransferTool
                         break;
 
                     case 1:     // 書込み
-                        if (g_stCmdCntrok.iCmdSeqResult == 1)
+                        if (g_stCmdCntrl.iCmdSeqResult == 1)
                         {
                             Addlog(LOG_MSG_SUCCESS_WRITE);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -742,7 +742,7 @@ namespace MG80ParameterTransferTool
                         break;
 
                     case 2:     // 照合
-                        if (g_stCmdCntrok.iCmdSeqResult == 1)
+                        if (g_stCmdCntrl.iCmdSeqResult == 1)
                         {
                             Addlog(LOG_MSG_SUCCESS_VERIFY);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -759,7 +759,7 @@ namespace MG80ParameterTransferTool
 
                 // Only an unexpected exception in the worker closes the connection; any other
                 // result leaves the unit connected for another operation.
-                if (g_stCmdCntrok.iCmdSeqResult == DEF_E_ID_IRREG)
+                if (g_stCmdCntrl.iCmdSeqResult == DEF_E_ID_IRREG)
                 {
                     vSubDiscconect();
                 }

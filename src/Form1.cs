@@ -393,7 +393,7 @@ namespace MG80ParameterTransferTool
         const int TCP_CMD_PORT = (21000);
         const int TCP_DAT_PORT = (21001);
 
-        CmdSeqStruct g_stCmdCntrok;
+        CmdSeqStruct g_stCmdCntrl;
 
         private System.Windows.Forms.GroupBox grpBoxMain;
         private System.Windows.Forms.ListBox lstLog;

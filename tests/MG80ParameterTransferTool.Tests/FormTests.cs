@@ -27,7 +27,7 @@ namespace MG80ParameterTransferTool.Tests
 
                 // The checkbox's handler is wired and drives the MAC write flag.
                 Ctl<CheckBox>(f, "chkSetMacAdr").Checked = true;
-                Assert.True((bool)GetIn(f, "g_stCmdCntrok", "bWriteMACFlg"));
+                Assert.True((bool)GetIn(f, "g_stCmdCntrl", "bWriteMACFlg"));
 
                 // Every message goes to the list box and to the log file.
                 Call(f, "Addlog", "start test\r\n");

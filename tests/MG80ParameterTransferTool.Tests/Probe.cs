@@ -28,14 +28,14 @@ namespace MG80ParameterTransferTool.Tests
 
         public static T Ctl<T>(Form1 f, string strName) => (T)Get(f, strName);
 
-        /// <summary>Reads one field of a struct field, such as g_stCmdCntrok.iCmdSeqResult.</summary>
+        /// <summary>Reads one field of a struct field, such as g_stCmdCntrl.iCmdSeqResult.</summary>
         public static object GetIn(Form1 f, string strStruct, string strField)
         {
             object st = Get(f, strStruct);
             return st.GetType().GetField(strField).GetValue(st);
         }
 
-        /// <summary>Sets one field of a struct field, such as g_stCmdCntrok.bWaitFlg.</summary>
+        /// <summary>Sets one field of a struct field, such as g_stCmdCntrl.bWaitFlg.</summary>
         public static void SetIn(Form1 f, string strStruct, string strField, object v)
         {
             object st = Get(f, strStruct);
@@ -68,13 +68,13 @@ namespace MG80ParameterTransferTool.Tests
         {
             string[] strTbl = { "tbl_CmdSeqRead", "tbl_CmdSeqWrite", "tbl_CmdSeqVerify" };
             Set(f, "form2Instance", new Form2());
-            SetIn(f, "g_stCmdCntrok", "iCmdSeqStep", 0);
-            SetIn(f, "g_stCmdCntrok", "iCmdSeqStepMax", ((int[,])Get(f, strTbl[iKind])).GetLength(0));
-            SetIn(f, "g_stCmdCntrok", "iCmdSeqKind", iKind);
-            SetIn(f, "g_stCmdCntrok", "iCmdSeqResult", 1);
-            SetIn(f, "g_stCmdCntrok", "bWaitFlg", true);
+            SetIn(f, "g_stCmdCntrl", "iCmdSeqStep", 0);
+            SetIn(f, "g_stCmdCntrl", "iCmdSeqStepMax", ((int[,])Get(f, strTbl[iKind])).GetLength(0));
+            SetIn(f, "g_stCmdCntrl", "iCmdSeqKind", iKind);
+            SetIn(f, "g_stCmdCntrl", "iCmdSeqResult", 1);
+            SetIn(f, "g_stCmdCntrl", "bWaitFlg", true);
             Call(f, "backgroundWorker1_DoWork", null, new DoWorkEventArgs(null));
-            return (int)GetIn(f, "g_stCmdCntrok", "iCmdSeqResult");
+            return (int)GetIn(f, "g_stCmdCntrl", "iCmdSeqResult");
         }
 
         /// <summary>Saves the g_stParam* set to a new file and returns its path.</summary>
