@@ -513,8 +513,8 @@ namespace MG80ParameterTransferTool
             }
 
             // Shorter datagrams are dropped here, before the fixed-offset Substring calls below;
-            // the reply must reach at least CMD_ID_READ_CMM bytes to be parsed.
-            if (rcvBytes.Length < CMD_ID_READ_CMM)
+            // the reply must reach at least 19 bytes to be parsed.
+            if (rcvBytes.Length < 19)
             {
                 return;
             }
@@ -522,11 +522,11 @@ namespace MG80ParameterTransferTool
             // 応答からIPアドレスを取り出す
             string rcvMsg = Encoding.ASCII.GetString(rcvBytes);
             // The unit's address is carried as four two-character hex fields at offsets 11, 13, 15
-            // and CMD_ID_READ_ADD, each parsed base 16, so "C0" gives 192 and "64" gives 100.
+            // and 17, each parsed base 16, so "C0" gives 192 and "64" gives 100.
             int iAdr1 = Convert.ToInt32(rcvMsg.Substring(11, 2), 16);
             int iAdr2 = Convert.ToInt32(rcvMsg.Substring(13, 2), 16);
             int iAdr3 = Convert.ToInt32(rcvMsg.Substring(15, 2), 16);
-            int iAdr4 = Convert.ToInt32(rcvMsg.Substring(CMD_ID_READ_ADD, 2), 16);
+            int iAdr4 = Convert.ToInt32(rcvMsg.Substring(17, 2), 16);
             string strRcvIp = iAdr1.ToString() + "." + iAdr2.ToString() + "." + iAdr3.ToString() + "." + iAdr4.ToString();
             // Only a reply from the unit at TCP_CMD_IP_ADR counts; a reply from any other unit is
             // ignored, and because no new receive is posted after this one, the timer then ends
