@@ -227,8 +227,8 @@ namespace MG80ParameterTransferTool
                     // 読込み操作初期化
                     g_stCmdCntrl.iCmdSeqStep = 0;
                     g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
-                    g_stCmdCntrl.iCmdSeqKind = 0;      // 読込み
-                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.iCmdSeqKind = CMD_SEQ_KIND_READ;      // 読込み
+                    g_stCmdCntrl.iCmdSeqResult = DEF_E_ID_OK;    // 正常終了
                     g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_READ);
@@ -255,9 +255,9 @@ namespace MG80ParameterTransferTool
                 ParamFileName = null;
 
                 OpenFileDialog frmFiles = new OpenFileDialog();
-                frmFiles.InitialDirectory = @"C:\";
+                frmFiles.InitialDirectory = OPEN_DLOG_INI_DIR;
                 frmFiles.FileName = OPEN_DLOG_FILENAME;
-                frmFiles.Filter = "XML File(*.xml)|*.xml";
+                frmFiles.Filter = OPEN_DLOG_FILTER;
                 frmFiles.Title = OPEN_DLOG_TITLE;
                 // RestoreDirectory puts the process current directory back after the dialog
                 // closes.
@@ -332,8 +332,8 @@ namespace MG80ParameterTransferTool
                     // 書込み操作初期化
                     g_stCmdCntrl.iCmdSeqStep = 0;
                     g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
-                    g_stCmdCntrl.iCmdSeqKind = 1;      // 書込み
-                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.iCmdSeqKind = CMD_SEQ_KIND_WRITE;      // 書込み
+                    g_stCmdCntrl.iCmdSeqResult = DEF_E_ID_OK;    // 正常終了
                     g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_WRITE);
@@ -341,13 +341,13 @@ namespace MG80ParameterTransferTool
                 }
                 else
                 {
-                    Addlog("Failure to parameter File(PC->MG80).\r\n::Do not open progress bar");
+                    Addlog(LOG_MSG_FAILE_WRITE + "::Do not open progress bar");
                 }
 
             }
             catch (Exception ex)
             {
-                Addlog("Failure to parameter File(PC->MG80).\r\n::" + ex.Message);
+                Addlog(LOG_MSG_FAILE_WRITE + "::" + ex.Message);
             }
         }
 
@@ -359,9 +359,9 @@ namespace MG80ParameterTransferTool
                 ParamFileName = null;
 
                 OpenFileDialog frmFiles = new OpenFileDialog();
-                frmFiles.InitialDirectory = @"C:\";
+                frmFiles.InitialDirectory = OPEN_DLOG_INI_DIR;
                 frmFiles.FileName = OPEN_DLOG_FILENAME;
-                frmFiles.Filter = "XML File(*.xml)|*.xml";
+                frmFiles.Filter = OPEN_DLOG_FILTER;
                 frmFiles.Title = OPEN_DLOG_TITLE;
                 frmFiles.RestoreDirectory = true;    // 最初に開いたディレクトリを記憶する
 
@@ -410,8 +410,8 @@ namespace MG80ParameterTransferTool
                     // 照合操作初期化
                     g_stCmdCntrl.iCmdSeqStep = 0;
                     g_stCmdCntrl.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
-                    g_stCmdCntrl.iCmdSeqKind = 2;      // 照合
-                    g_stCmdCntrl.iCmdSeqResult = 1;    // 正常終了
+                    g_stCmdCntrl.iCmdSeqKind = CMD_SEQ_KIND_VERIFY;      // 照合
+                    g_stCmdCntrl.iCmdSeqResult = DEF_E_ID_OK;    // 正常終了
                     g_stCmdCntrl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_VERIFY);
@@ -419,13 +419,13 @@ namespace MG80ParameterTransferTool
                 }
                 else
                 {
-                    Addlog("Failure to verify parameter.\r\n::Do not open progress bar");
+                    Addlog(LOG_MSG_FAILE_VERIFY + "::Do not open progress bar");
                 }
 
             }
             catch (Exception ex)
             {
-                Addlog("Failure to verify parameter.\r\n::" + ex.Message);
+                Addlog(LOG_MSG_FAILE_VERIFY + "::" + ex.Message);
             }
         }
 
@@ -609,7 +609,7 @@ namespace MG80ParameterTransferTool
                     while (g_stCmdCntrl.bWaitFlg)
                     {
                         int iRet = iMG80CmdFunctions();
-                        if (iRet != 1)
+                        if (iRet != DEF_E_ID_OK)
                         {
                             g_stCmdCntrl.iCmdSeqResult = iRet;
                             g_stCmdCntrl.bWaitFlg = false;
@@ -681,8 +681,8 @@ namespace MG80ParameterTransferTool
 
                 switch (g_stCmdCntrl.iCmdSeqKind)
                 {
-                    case 0:     // 読込み
-                        if (g_stCmdCntrl.iCmdSeqResult == 1)
+                    case CMD_SEQ_KIND_READ:     // 読込み
+                        if (g_stCmdCntrl.iCmdSeqResult == DEF_E_ID_OK)
                         {
                             Addlog(LOG_MSG_SUCCESS_READ);
 
@@ -693,9 +693,9 @@ namespace MG80ParameterTransferTool
                             strXMLFileName = g_stParamMachineInfo.SER + "_" + dtNow.ToString("yyyyMMdd_HHmmss") + ".xml";
 
                             SaveFileDialog frmSave = new SaveFileDialog();
-                            frmSave.InitialDirectory = @"C:\";
+                            frmSave.InitialDirectory = SAVE_DLOG_INI_DIR;
                             frmSave.FileName = strXMLFileName;
-                            frmSave.Filter = "XML File(*.xml)|*.xml";
+                            frmSave.Filter = SAVE_DLOG_FILTER;
                             frmSave.Title = SAVE_DLOG_TITLE;
                             frmSave.RestoreDirectory = true;
 
@@ -728,8 +728,8 @@ namespace MG80ParameterTransferTool
                         }
                         break;
 
-                    case 1:     // 書込み
-                        if (g_stCmdCntrl.iCmdSeqResult == 1)
+                    case CMD_SEQ_KIND_WRITE:     // 書込み
+                        if (g_stCmdCntrl.iCmdSeqResult == DEF_E_ID_OK)
                         {
                             Addlog(LOG_MSG_SUCCESS_WRITE);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -741,8 +741,8 @@ namespace MG80ParameterTransferTool
                         }
                         break;
 
-                    case 2:     // 照合
-                        if (g_stCmdCntrl.iCmdSeqResult == 1)
+                    case CMD_SEQ_KIND_VERIFY:     // 照合
+                        if (g_stCmdCntrl.iCmdSeqResult == DEF_E_ID_OK)
                         {
                             Addlog(LOG_MSG_SUCCESS_VERIFY);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -835,7 +835,7 @@ namespace MG80ParameterTransferTool
             g_stParamNetWork.strSubnet = "255.255.255.0";
             g_stParamNetWork.strGateway = "192.168.100.254";
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < DEF_AXIS_MAX; i++)
             {
                 g_stParamInpuresol[i].strPol = "+";
                 g_stParamInpuresol[i].strResol = "1";
@@ -844,7 +844,7 @@ namespace MG80ParameterTransferTool
                 g_stParamMPreset[i].MOffsetVal = 0L;
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < DEF_FRAME_MAX; i++)
             {
                 g_stParamOutDat[i].strOutDat = "0";
                 g_stParamAxisAdd[i].strMainSign = "+";
@@ -853,7 +853,7 @@ namespace MG80ParameterTransferTool
                 g_stParamAxisAdd[i].strSubAxis = "0";
                 g_stParamCompMde[i].strKumi = "1";
                 g_stParamCompMde[i].strDan = "0";
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < DEF_COMP_KUMI_MAX; j++)
                 {
                     g_stParamCompVal[i, j].C1 = 1000L;
                     g_stParamCompVal[i, j].C2 = 2000L;
@@ -865,7 +865,7 @@ namespace MG80ParameterTransferTool
                 g_stParamPause[i].PAUSE = "0";
             }
 
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < DEF_IOM_MAX; i++)
             {
                 g_stParamIN_IOM[i].B0 = "X";
                 g_stParamIN_IOM[i].B1 = "X";
@@ -900,7 +900,7 @@ namespace MG80ParameterTransferTool
             g_stWorksNetWork.strSubnet = "255.255.255.0";
             g_stWorksNetWork.strGateway = "192.168.100.254";
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < DEF_AXIS_MAX; i++)
             {
                 g_stWorksInpuresol[i].strPol = "+";
                 g_stWorksInpuresol[i].strResol = "1";
@@ -909,7 +909,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksMPreset[i].MOffsetVal = 0L;
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < DEF_FRAME_MAX; i++)
             {
                 g_stWorksOutDat[i].strOutDat = "0";
                 g_stWorksAxisAdd[i].strMainSign = "+";
@@ -918,7 +918,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksAxisAdd[i].strSubAxis = "0";
                 g_stWorksCompMde[i].strKumi = "1";
                 g_stWorksCompMde[i].strDan = "0";
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < DEF_COMP_KUMI_MAX; j++)
                 {
                     g_stWorksCompVal[i, j].C1 = 1000L;
                     g_stWorksCompVal[i, j].C2 = 2000L;
@@ -930,7 +930,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksPause[i].PAUSE = "0";
             }
 
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < DEF_IOM_MAX; i++)
             {
                 g_stWorksIN_IOM[i].B0 = "X";
                 g_stWorksIN_IOM[i].B1 = "X";

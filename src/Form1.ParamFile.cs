@@ -38,7 +38,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksNetWork.strSubnet  = xmlChild.Element("Network").Element("SubnetMask").Value;
                 g_stWorksNetWork.strGateway = xmlChild.Element("Network").Element("DefaultGateway").Value;
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     strElem = "Axis" + (i + 1).ToString();
 
@@ -51,7 +51,7 @@ namespace MG80ParameterTransferTool
                     g_stWorksMPreset[i].MOffsetVal = Convert.ToInt64(str);
                 }
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_FRAME_MAX; i++)
                 {
                     strElem = "Frame" + chAxis[i];
 
@@ -77,7 +77,7 @@ namespace MG80ParameterTransferTool
 
                     // Each frame has eight compensation groups, KumiNo1 to KumiNo8, each holding
                     // C1 to C4. The plain KumiNo value read above is checked to lie in 1 to 8.
-                    for (j = 0; j < 8; j++)
+                    for (j = 0; j < DEF_COMP_KUMI_MAX; j++)
                     {
                         string strSubElem;
                         strSubElem = "KumiNo" + (j + 1).ToString();
@@ -98,7 +98,7 @@ namespace MG80ParameterTransferTool
                     g_stWorksPause[i].PAUSE = xmlChild.Element(strElem).Element("Pause").Value;
                 }
 
-                for (i = 0; i < 2; i++)
+                for (i = 0; i < DEF_IOM_MAX; i++)
                 {
                     strElem = "IO" + (i + 1).ToString();
 
@@ -165,7 +165,7 @@ namespace MG80ParameterTransferTool
                 xmlNetwork.Add(new XElement("DefaultGateway", g_stParamNetWork.strGateway));
                 SaveData.Root.Add(xmlNetwork);
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     strElem = "Axis" + (i + 1).ToString();
 
@@ -180,7 +180,7 @@ namespace MG80ParameterTransferTool
                     SaveData.Root.Add(XMLAxis);
                 }
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_FRAME_MAX; i++)
                 {
                     strElem = "Frame" + chAxis[i];
 
@@ -196,7 +196,7 @@ namespace MG80ParameterTransferTool
                     XMLFrame.Add(new XElement("KumiNo",       g_stParamCompMde[i].strKumi));
                     XMLFrame.Add(new XElement("DanMode",      g_stParamCompMde[i].strDan));
 
-                    for (j = 0; j < 8; j++)
+                    for (j = 0; j < DEF_COMP_KUMI_MAX; j++)
                     {
                         string strSubElem;
                         strSubElem = "KumiNo" + (j + 1).ToString();
@@ -214,7 +214,7 @@ namespace MG80ParameterTransferTool
                     SaveData.Root.Add(XMLFrame);
                 }
 
-                for (i = 0; i < 2; i++)
+                for (i = 0; i < DEF_IOM_MAX; i++)
                 {
                     strElem = "IO" + (i + 1).ToString();
 
@@ -335,7 +335,7 @@ namespace MG80ParameterTransferTool
                     }
                 }
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     if (("+" != g_stWorksInpuresol[i].strPol)
                     &&  ("-" != g_stWorksInpuresol[i].strPol))
@@ -349,8 +349,8 @@ namespace MG80ParameterTransferTool
                     {
                         // The resolution is 1 to 6 here. MakeSetCmdIPR writes a_iResol + 1 as the
                         // digit, so an argument of 0 to 5 produces '1' to '6'.
-                        if ((1 > ivResol)
-                        ||  (6 < ivResol))
+                        if ((eIPRResol_0_1 > ivResol)
+                        ||  (eIPRResol10_0 < ivResol))
                         {
                             return -1;
                         }
@@ -363,8 +363,8 @@ namespace MG80ParameterTransferTool
                     int    ivUseOrg = 0;
                     if (int.TryParse(g_stWorksInpuresol[i].strUseOrg, out ivUseOrg) == true)
                     {
-                        if ((0 > ivUseOrg)
-                        ||  (1 < ivUseOrg))
+                        if ((eUseOrg_OFF > ivUseOrg)
+                        ||  (eUseOrg_ON < ivUseOrg))
                         {
                             return -1;
                         }
@@ -377,29 +377,29 @@ namespace MG80ParameterTransferTool
                     // Preset, offset and compensation values are limited to nine digits either
                     // side of zero, -999999999 to 999999999.
                     lwVal = g_stWorksMPreset[i].MPresetVal;
-                    if ((-999999999 > lwVal)
-                    ||  (999999999 < lwVal))
+                    if ((DEF_MPRESET_VAL_LO > lwVal)
+                    ||  (DEF_MPRESET_VAL_HI < lwVal))
                     {
                         return -1;
                     }
 
                     lwVal = g_stWorksMPreset[i].MOffsetVal;
-                    if ((-999999999 > lwVal)
-                    ||  (999999999 < lwVal))
+                    if ((DEF_MPRESET_OFF_LO > lwVal)
+                    ||  (DEF_MPRESET_OFF_HI < lwVal))
                     {
                         return -1;
                     }
                 }
 
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_FRAME_MAX; i++)
                 {
                     int    ivOutDat = 0;
                     if (int.TryParse(g_stWorksOutDat[i].strOutDat, out ivOutDat) == true)
                     {
                         // OutData is 0 to 3, which MakeSetCmdOPD writes as the single digit '0' to
                         // '3'.
-                        if ((0 > ivOutDat)
-                        ||  (3 < ivOutDat))
+                        if ((eDISP_REAL > ivOutDat)
+                        ||  (eDISP_PP < ivOutDat))
                         {
                             return -1;
                         }
@@ -420,8 +420,8 @@ namespace MG80ParameterTransferTool
                     // parses to -1, and the lower bound is what rejects it.
                     if (int.TryParse(g_stWorksAxisAdd[i].strMainAxis, System.Globalization.NumberStyles.HexNumber, null, out ivMainAxis) == true)
                     {
-                        if ((0 > ivMainAxis)
-                        ||  (15 < ivMainAxis))
+                        if ((eADD_Axis0 > ivMainAxis)
+                        ||  (eADD_AxisF < ivMainAxis))
                         {
                             return -1;
                         }
@@ -442,8 +442,8 @@ namespace MG80ParameterTransferTool
                     int    ivSubAxis = 0;
                     if (int.TryParse(g_stWorksAxisAdd[i].strSubAxis, System.Globalization.NumberStyles.HexNumber, null, out ivSubAxis) == true)
                     {
-                        if ((0 > ivSubAxis)
-                        ||  (15 < ivSubAxis))
+                        if ((eADD_Axis0 > ivSubAxis)
+                        ||  (eADD_AxisF < ivSubAxis))
                         {
                             return -1;
                         }
@@ -456,8 +456,8 @@ namespace MG80ParameterTransferTool
                     int    ivKumi = 0;
                     if (int.TryParse(g_stWorksCompMde[i].strKumi, out ivKumi) == true)
                     {
-                        if ((1 > ivKumi)
-                        ||  (8 < ivKumi))
+                        if ((eCOMP_Kumi1 > ivKumi)
+                        ||  (eCOMP_Kumi8 < ivKumi))
                         {
                             return -1;
                         }
@@ -471,9 +471,9 @@ namespace MG80ParameterTransferTool
                     // Only 0, 2 and 4 are valid; 1 and 3 fail.
                     if (int.TryParse(g_stWorksCompMde[i].strDan, out ivDan) == true)
                     {
-                        if ((0 != ivDan)
-                        &&  (2 != ivDan)
-                        &&  (4 != ivDan))
+                        if ((eCOMP_Mode0 != ivDan)
+                        &&  (eCOMP_Mode2 != ivDan)
+                        &&  (eCOMP_Mode4 != ivDan))
                         {
                             return -1;
                         }
@@ -483,39 +483,39 @@ namespace MG80ParameterTransferTool
                         return -1;
                     }
 
-                    for (j = 0; j < 8; j++)
+                    for (j = 0; j < DEF_COMP_KUMI_MAX; j++)
                     {
                         lwVal = g_stWorksCompVal[i, j].C1;
-                        if ((-999999999 > lwVal)
-                        ||  (999999999 < lwVal))
+                        if ((DEF_COMP_VAL_LO > lwVal)
+                        ||  (DEF_COMP_VAL_HI < lwVal))
                         {
                             return -1;
                         }
 
                         lwVal = g_stWorksCompVal[i, j].C2;
-                        if ((-999999999 > lwVal)
-                        ||  (999999999 < lwVal))
+                        if ((DEF_COMP_VAL_LO > lwVal)
+                        ||  (DEF_COMP_VAL_HI < lwVal))
                         {
                             return -1;
                         }
 
                         lwVal = g_stWorksCompVal[i, j].C3;
-                        if ((-999999999 > lwVal)
-                        ||  (999999999 < lwVal))
+                        if ((DEF_COMP_VAL_LO > lwVal)
+                        ||  (DEF_COMP_VAL_HI < lwVal))
                         {
                             return -1;
                         }
 
                         lwVal = g_stWorksCompVal[i, j].C4;
-                        if ((-999999999 > lwVal)
-                        ||  (999999999 < lwVal))
+                        if ((DEF_COMP_VAL_LO > lwVal)
+                        ||  (DEF_COMP_VAL_HI < lwVal))
                         {
                             return -1;
                         }
                     }
                     lwVal = g_stWorksPreset[i].PresetVal;
-                    if ((-999999999 > lwVal)
-                    ||  (999999999 < lwVal))
+                    if ((DEF_PRESET_VAL_LO > lwVal)
+                    ||  (DEF_PRESET_VAL_HI < lwVal))
                     {
                         return -1;
                     }
@@ -524,8 +524,8 @@ namespace MG80ParameterTransferTool
                     // Pause is 0 or 1.
                     if (int.TryParse(g_stWorksPause[i].PAUSE, out iVPause) == true)
                     {
-                        if ((0 > iVPause)
-                        ||  (1 < iVPause))
+                        if ((ePause_OFF > iVPause)
+                        ||  (ePause_ON < iVPause))
                         {
                             return -1;
                         }
@@ -552,7 +552,7 @@ namespace MG80ParameterTransferTool
                 InOk      = new bool[8];
                 OutOk     = new bool[8];
 
-                for (i = 0; i < 2; i++)
+                for (i = 0; i < DEF_IOM_MAX; i++)
                 {
                     strInBit[0] = g_stWorksIN_IOM[i].B0;
                     strInBit[1] = g_stWorksIN_IOM[i].B1;
@@ -568,7 +568,7 @@ namespace MG80ParameterTransferTool
                         // lets it through.
                         if ("X" == strInBit[j])
                         {
-                            iInBit[j] = 99;
+                            iInBit[j] = eIOFuncIN_NO_FUNC;
                             InOk[j] = true;
                         }
                         else
@@ -583,8 +583,8 @@ namespace MG80ParameterTransferTool
                         {
                             // Input bit functions are hex 0 to E; 15 or more fails unless it is
                             // the 99 marker.
-                            if ((15 <= iInBit[j])
-                            &&  (99 != iInBit[j]))
+                            if ((eIOFuncIN_KIND_MAX <= iInBit[j])
+                            &&  (eIOFuncIN_NO_FUNC != iInBit[j]))
                             {
                                 return -1;
                             }
@@ -607,7 +607,7 @@ namespace MG80ParameterTransferTool
                     {
                         if ("X" == strOutBit[j])
                         {
-                            iOutBit[j] = 99;
+                            iOutBit[j] = eIOFuncOUT_NO_FUNC;
                             OutOk[j] = true;
                         }
                         else
@@ -621,8 +621,8 @@ namespace MG80ParameterTransferTool
                         {
                             // Output bit functions are hex 0 to 7; 8 or more fails unless it is
                             // the 99 marker.
-                            if ((8 <= iOutBit[j])
-                            &&  (99 != iOutBit[j]))
+                            if ((eIOFuncOUT_KIND_MAX <= iOutBit[j])
+                            &&  (eIOFuncOUT_NO_FUNC != iOutBit[j]))
                             {
                                 return -1;
                             }
@@ -637,8 +637,8 @@ namespace MG80ParameterTransferTool
                 // The unit setting is 0 or 1.
                 if (int.TryParse(g_stWorksOther.UNT, out ivUnt) == true)
                 {
-                    if ((0 > ivUnt)
-                    ||  (1 < ivUnt))
+                    if ((eUnit_MM > ivUnt)
+                    ||  (eUnit_INCH < ivUnt))
                     {
                         return -1;
                     }
