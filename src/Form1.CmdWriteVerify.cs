@@ -33,7 +33,7 @@ namespace MG80ParameterTransferTool
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
             // Only a result of 1 means the exchange succeeded and the reply may be parsed. Any
             // other result from iSubSendRecvCmd is returned unchanged.
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -80,7 +80,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdMCO(iDataM, ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -125,7 +125,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdUNT(ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -172,7 +172,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdMAC(ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -203,7 +203,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdSER(ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -234,7 +234,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdVER(ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/
@@ -265,7 +265,7 @@ namespace MG80ParameterTransferTool
             iMakeByte = MakeGetCmdIVE(ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
-            if (1 == ret)
+            if (DEF_E_ID_OK == ret)
             {
                 /* コマンド送信:正常*/
                 /* 受信データ切り出し*/

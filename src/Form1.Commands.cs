@@ -155,7 +155,7 @@ namespace MG80ParameterTransferTool
             abs_v = a_iThreshVal >= 0 ? a_iThreshVal : -1 * a_iThreshVal;
             // The integer is in ten-thousandths. For example, -12345 is sent as sign '-' followed
             // by "1.2345", and the full command is 20 bytes (14 + 6).
-            kakedo_double = (double)abs_v / (double)10000;
+            kakedo_double = (double)abs_v / 10000;
             // The "0.0000" format always gives at least one integer digit and exactly four
             // decimals, so 5 becomes "0.0005".
             kakedo01 = kakedo_double.ToString("0.0000", ci);
@@ -246,7 +246,7 @@ namespace MG80ParameterTransferTool
             iLen = byTmp.Length;
 
             abs_v = a_iPresetVal >= 0 ? a_iPresetVal : -1 * a_iPresetVal;
-            preset_double = (double)abs_v / (double)10000;
+            preset_double = (double)abs_v / 10000;
             preset01 = preset_double.ToString("0.0000", ci);
             Byte[] byTmp2 = System.Text.Encoding.ASCII.GetBytes(preset01);
             Array.Copy(byTmp2, 0, byOutBuf, iLen, byTmp2.Length);//SEND SECOND HALF
@@ -286,7 +286,7 @@ namespace MG80ParameterTransferTool
             iLen = byTmp.Length;
 
             abs_v = a_iPresetVal >= 0 ? a_iPresetVal : -1 * a_iPresetVal;
-            preset_double = (double)abs_v / (double)10000;
+            preset_double = (double)abs_v / 10000;
             preset01 = preset_double.ToString("0.0000", ci);
             Byte[] byTmp2 = System.Text.Encoding.ASCII.GetBytes(preset01);
             Array.Copy(byTmp2, 0, byOutBuf, iLen, byTmp2.Length);//SEND SECOND HALF
@@ -327,7 +327,7 @@ namespace MG80ParameterTransferTool
             iLen = byTmp.Length;
 
             abs_v = a_iOffsetVal >= 0 ? a_iOffsetVal : -1 * a_iOffsetVal;
-            preset_double = (double)abs_v / (double)10000;
+            preset_double = (double)abs_v / 10000;
             preset01 = preset_double.ToString("0.0000", ci);
             Byte[] byTmp2 = System.Text.Encoding.ASCII.GetBytes(preset01);
             Array.Copy(byTmp2, 0, byOutBuf, iLen, byTmp2.Length);//SEND SECOND HALF
@@ -543,7 +543,7 @@ namespace MG80ParameterTransferTool
 
                     // The result is 1 when "ERR" appears nowhere in the reply and -1 when it does.
                     // Callers store read-back values only when the result is 1.
-                    iRsult = (_strRecv.IndexOf("ERR") < 0) ? (Int32)1 : (Int32)(-1);
+                    iRsult = (_strRecv.IndexOf("ERR") < 0) ? DEF_E_ID_OK : DEF_E_ID_RESERR;
                     backgroundWorker1.ReportProgress(-1, "[Recv]" + _strRecv + "\r\n");
                 }
                 else
@@ -572,7 +572,7 @@ namespace MG80ParameterTransferTool
             // so the tail of an earlier, longer command stays out of it.
             iLen = MakeGetCmdNIP(ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 // The reply is taken to start with a 4-character head such as "NIP=", so the value
@@ -598,7 +598,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdNSM(ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 4, byTmp, 0, byTmp.Length);
@@ -621,7 +621,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdNGW(ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 4, byTmp, 0, byTmp.Length);
@@ -650,7 +650,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdIPR(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 // Offset 10 skips a head such as "IPR[C00S]=". Byte 10 is the polarity and byte 11
@@ -703,7 +703,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdREF(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
@@ -737,7 +737,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdOPD(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
@@ -771,7 +771,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdADD(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 // Bytes 10 to 13 are read as main sign, main axis, sub sign and sub axis, each
@@ -861,7 +861,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdCMS(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
@@ -897,7 +897,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdCMM(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
@@ -936,7 +936,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdCMV(iSlotNo, _iCCnt, _iSCnt, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 // Offset 13 skips a head such as "CMV[C00S]1,1=", and all 32 bytes from there are
@@ -995,7 +995,7 @@ namespace MG80ParameterTransferTool
             // g_stParamIN_IOM and g_stParamOUTIOM.
             iLen = MakeGetCmdIOF(iSlotNo, iIoKind, iBitString, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
@@ -1097,7 +1097,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             iLen = MakeGetCmdPSS(iSlotNo, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
-            if (iResult == 1)
+            if (iResult == DEF_E_ID_OK)
             {
                 Array.Clear(byTmp, 0, byTmp.Length);
                 Array.Copy(byRecvData, 10, byTmp, 0, byTmp.Length);
