@@ -573,7 +573,7 @@ namespace MG80ParameterTransferTool
                 // "X" is sent as 99, which lies outside the range of a single hex digit.
                 if ("X" == cInpData)
                 {
-                    iDataL = 99;
+                    iDataL = eIOFuncIN_NO_FUNC;
                 }
                 else
                 {
@@ -627,7 +627,7 @@ namespace MG80ParameterTransferTool
                 }
                 if ("X" == cInpData)
                 {
-                    iDataL = 99;
+                    iDataL = eIOFuncOUT_NO_FUNC;
                 }
                 else
                 {
@@ -805,7 +805,7 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             if (g_stParamNetWork.strIpadr == g_stWorksNetWork.strIpadr)
             {
-                ret = 1;
+                ret = DEF_E_ID_OK;
             }
             else
             {
@@ -825,7 +825,7 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             if (g_stParamNetWork.strSubnet == g_stWorksNetWork.strSubnet)
             {
-                ret = 1;
+                ret = DEF_E_ID_OK;
             }
             else
             {
@@ -843,7 +843,7 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             if (g_stParamNetWork.strGateway == g_stWorksNetWork.strGateway)
             {
-                ret = 1;
+                ret = DEF_E_ID_OK;
             }
             else
             {
@@ -863,7 +863,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamInpuresol[iAxis].strPol == g_stWorksInpuresol[iAxis].strPol)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -880,7 +880,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamInpuresol[iAxis].strUseOrg == g_stWorksInpuresol[iAxis].strUseOrg)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -900,7 +900,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamOutDat[iAxis].strOutDat == g_stWorksOutDat[iAxis].strOutDat)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -918,7 +918,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamAxisAdd[iAxis].strMainSign == g_stWorksAxisAdd[iAxis].strMainSign)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -936,7 +936,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamCompMde[iAxis].strKumi == g_stWorksCompMde[iAxis].strKumi)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -954,7 +954,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamCompMde[iAxis].strDan == g_stWorksCompMde[iAxis].strDan)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1000,7 +1000,7 @@ namespace MG80ParameterTransferTool
             }
             if (dValue1 == dValue2)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1110,7 +1110,7 @@ namespace MG80ParameterTransferTool
             }
             if (cValue1 == cValue2)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1130,7 +1130,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamPreset[iAxis].PresetVal == g_stWorksPreset[iAxis].PresetVal)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1149,7 +1149,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamMPreset[iAxis].MPresetVal == g_stWorksMPreset[iAxis].MPresetVal)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1167,7 +1167,7 @@ namespace MG80ParameterTransferTool
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
             if (g_stParamMPreset[iAxis].MOffsetVal == g_stWorksMPreset[iAxis].MOffsetVal)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1184,7 +1184,7 @@ namespace MG80ParameterTransferTool
             // Both sides are single-digit strings, so "0" and "00" count as different.
             if (g_stParamOther.UNT == g_stWorksOther.UNT)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1202,7 +1202,7 @@ namespace MG80ParameterTransferTool
             // target.
             if (g_stParamMachineInfo.MAC == g_stWorksMachineInfo.MAC)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1218,7 +1218,7 @@ namespace MG80ParameterTransferTool
         {
             if (g_stParamMachineInfo.SER == g_stWorksMachineInfo.SER)
             {
-                return 1;
+                return DEF_E_ID_OK;
             }
             else
             {
@@ -1233,7 +1233,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyVER(string strInpBuf, ref string OutBuf)
         {
             /* バージョン情報はベリファイの対象外 問答無用でOK*/
-            return 1;
+            return DEF_E_ID_OK;
         }
         /********************************************************************/
         /* 制御用システムバージョン ベリファイ                                          */
@@ -1241,7 +1241,7 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyIVE(string strInpBuf, ref string OutBuf)
         {
             /* バージョン情報はベリファイの対象外 問答無用でOK*/
-            return 1;
+            return DEF_E_ID_OK;
         }
 
     }
