@@ -683,9 +683,9 @@ namespace MG80ParameterTransferTool
         {
             int     iOutLen;
 
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NIP=");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
-            iOutLen = byUDPset.Length;
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NIP=");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
+            iOutLen = byCmd.Length;
 
             byte[] byDat = System.Text.Encoding.ASCII.GetBytes(a_strIPaddr);
             Array.Copy(byDat, 0, byOutBuf, iOutLen, byDat.Length);
@@ -699,10 +699,10 @@ namespace MG80ParameterTransferTool
         private int MakeGetCmdNIP(ref byte[] byOutBuf)
         {
 
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NIP?");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NIP?");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
 
         /// <summary>
@@ -712,9 +712,9 @@ namespace MG80ParameterTransferTool
         {
             int     iOutLen;
 
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NSM=");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
-            iOutLen = byUDPset.Length;
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NSM=");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
+            iOutLen = byCmd.Length;
 
             byte[] byDat = System.Text.Encoding.ASCII.GetBytes(a_strSubnetMsk);
             Array.Copy(byDat, 0, byOutBuf, iOutLen, byDat.Length);
@@ -727,10 +727,10 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int MakeGetCmdNSM(ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NSM?");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NSM?");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
 
         /// <summary>
@@ -740,9 +740,9 @@ namespace MG80ParameterTransferTool
         {
             int     iOutLen;
 
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NGW=");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
-            iOutLen = byUDPset.Length;
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NGW=");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
+            iOutLen = byCmd.Length;
 
             byte[] byDat = System.Text.Encoding.ASCII.GetBytes(a_strGateway);
             Array.Copy(byDat, 0, byOutBuf, iOutLen, byDat.Length);
@@ -755,10 +755,10 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int MakeGetCmdNGW(ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("NGW?");
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("NGW?");
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
 
         /// <summary>
@@ -768,27 +768,27 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int MakeSetCmdIPR(int a_iGuage, int a_iPolarity, int a_iResol, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("IPR[C00A]=+1");
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("IPR[C00A]=+1");
             // Gauges 0 to 9 become '0' to '9', and 10 to 15 become 'A' to 'F'. So 11 gives
             // "IPR[C0BA]".
-            byUDPset[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
+            byCmd[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
             // A polarity of 0 gives '+'; any other value gives '-'.
-            byUDPset[10] = (a_iPolarity == 0) ? (byte)0x2B : (byte)0x2D;
-            byUDPset[11] = (byte)(a_iResol + 0x31);
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byCmd[10] = (a_iPolarity == 0) ? (byte)0x2B : (byte)0x2D;
+            byCmd[11] = (byte)(a_iResol + 0x31);
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
         /// <summary>
         /// Always 10 bytes, with the gauge digit placed the same way as in MakeSetCmdIPR.
         /// </summary>
         private int MakeGetCmdIPR(int a_iGuage, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("IPR[C00A]?");
-            byUDPset[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("IPR[C00A]?");
+            byCmd[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
 
         /// <summary>
@@ -797,20 +797,20 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int MakeSetCmdREF(int a_iGuage, int a_iUseOrg, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("REF[C00A]=0");
-            byUDPset[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
-            byUDPset[10] = (a_iUseOrg == 0) ? (byte)0x30 : (byte)0x31;
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("REF[C00A]=0");
+            byCmd[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
+            byCmd[10] = (a_iUseOrg == 0) ? (byte)0x30 : (byte)0x31;
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
         private int MakeGetCmdREF(int a_iGuage, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("REF[C00A]?");
-            byUDPset[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("REF[C00A]?");
+            byCmd[6] = (a_iGuage < 10) ? (byte)(a_iGuage + 0x30) : (byte)(a_iGuage - 10 + 0x41);
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
 
         /// <summary>
@@ -820,23 +820,23 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int MakeSetCmdOPD(int a_iSlot, int a_iOutMode, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("OPD[C00S]=0");
-            byUDPset[6] = (a_iSlot < 10) ? (byte)(a_iSlot + 0x30) : (byte)(a_iSlot - 10 + 0x41);
-            byUDPset[10] = (byte)(a_iOutMode + 0x30);
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("OPD[C00S]=0");
+            byCmd[6] = (a_iSlot < 10) ? (byte)(a_iSlot + 0x30) : (byte)(a_iSlot - 10 + 0x41);
+            byCmd[10] = (byte)(a_iOutMode + 0x30);
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
         /// <summary>
         /// Always 10 bytes, with the slot digit encoded as in MakeSetCmdOPD.
         /// </summary>
         private int MakeGetCmdOPD(int a_iSlot, ref byte[] byOutBuf)
         {
-            byte[] byUDPset = System.Text.Encoding.ASCII.GetBytes("OPD[C00S]?");
-            byUDPset[6] = (a_iSlot < 10) ? (byte)(a_iSlot + 0x30) : (byte)(a_iSlot - 10 + 0x41);
-            Array.Copy(byUDPset, 0, byOutBuf, 0, byUDPset.Length);
+            byte[] byCmd = System.Text.Encoding.ASCII.GetBytes("OPD[C00S]?");
+            byCmd[6] = (a_iSlot < 10) ? (byte)(a_iSlot + 0x30) : (byte)(a_iSlot - 10 + 0x41);
+            Array.Copy(byCmd, 0, byOutBuf, 0, byCmd.Length);
 
-            return byUDPset.Length;
+            return byCmd.Length;
         }
     }
 }
