@@ -388,13 +388,13 @@ namespace MG80ParameterTransferTool
             int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // The output data setting is parsed as decimal text. Non-numeric text throws
             // FormatException before anything is sent.
-            int iPol = (Convert.ToInt32(g_stWorksOutDat[iDataM].strOutDat));
+            int iOutMode = (Convert.ToInt32(g_stWorksOutDat[iDataM].strOutDat));
 
             /* 送信バッファクリア*/
             Array.Clear(bySendData, 0, bySendData.Length);
 
             /* 送信コマンド取得*/
-            iMakeByte = MakeSetCmdOPD(iDataM, iPol, ref bySendData);
+            iMakeByte = MakeSetCmdOPD(iDataM, iOutMode, ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
 
@@ -489,23 +489,23 @@ namespace MG80ParameterTransferTool
             int iDataM = g_stCmdCntrl.iCmdSeqVal1;
             // iCmdSeqVal2 and iCmdSeqVal3 count from 1 and are turned into zero-based indices
             // here. For example, set 2 with slot 3 addresses [iDataM, 1].C3.
-            int iDan = g_stCmdCntrl.iCmdSeqVal2 - 1;
+            int iKumi = g_stCmdCntrl.iCmdSeqVal2 - 1;
             int iCnt = g_stCmdCntrl.iCmdSeqVal3 - 1;
             // Slots 0 to 3 select C1 to C4. Any other slot leaves dValue at 0, and that 0 is still
             // sent.
             switch (iCnt)
             {
                 case 0:    /* C1 */
-                    dValue = g_stWorksCompVal[iDataM, iDan].C1;
+                    dValue = g_stWorksCompVal[iDataM, iKumi].C1;
                     break;
                 case 1:    /* C2 */
-                    dValue = g_stWorksCompVal[iDataM, iDan].C2;
+                    dValue = g_stWorksCompVal[iDataM, iKumi].C2;
                     break;
                 case 2:    /* C3 */
-                    dValue = g_stWorksCompVal[iDataM, iDan].C3;
+                    dValue = g_stWorksCompVal[iDataM, iKumi].C3;
                     break;
                 case 3:    /* C4 */
-                    dValue = g_stWorksCompVal[iDataM, iDan].C4;
+                    dValue = g_stWorksCompVal[iDataM, iKumi].C4;
                     break;
                 default:
                     break;
@@ -515,7 +515,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
 
             /* 送信コマンド取得*/
-            iMakeByte = MakeSetCmdCMV(iDataM, iDan, iCnt, (int)dValue, ref bySendData);
+            iMakeByte = MakeSetCmdCMV(iDataM, iKumi, iCnt, (int)dValue, ref bySendData);
             /* コマンド送信*/
             ret = iSubSendRecvCmd(bySendData, iMakeByte);
             return ret;
@@ -533,14 +533,14 @@ namespace MG80ParameterTransferTool
             int ret = 0;
             int iMakeByte = 0;
             int iDataM = g_stCmdCntrl.iCmdSeqVal1;
-            int iFrame = g_stCmdCntrl.iCmdSeqVal2;
-            int iSentNo = g_stCmdCntrl.iCmdSeqVal3;
+            int iIoKind = g_stCmdCntrl.iCmdSeqVal2;
+            int iBitNum = g_stCmdCntrl.iCmdSeqVal3;
             int iDataL = 0;
             bool bRet = true;
 
-            if (0 == iFrame)
+            if (0 == iIoKind)
             {
-                switch (iSentNo)
+                switch (iBitNum)
                 {
                     case 0:    /* B0 */
                         cInpData = g_stWorksIN_IOM[iDataM].B0;
@@ -589,14 +589,14 @@ namespace MG80ParameterTransferTool
                 Array.Clear(bySendData, 0, bySendData.Length);
 
                 /* 送信コマンド取得*/
-                iMakeByte = MakeSetCmdIOF(iDataM, iFrame, iSentNo, iDataL, ref bySendData);
+                iMakeByte = MakeSetCmdIOF(iDataM, iIoKind, iBitNum, iDataL, ref bySendData);
                 /* コマンド送信*/
                 ret = iSubSendRecvCmd(bySendData, iMakeByte);
             }
             else
             {
                 // The output map follows the same entry rules as the input map.
-                switch (iSentNo)
+                switch (iBitNum)
                 {
                     case 0:    /* B0 */
                         cInpData = g_stWorksOUTIOM[iDataM].B0;
@@ -641,7 +641,7 @@ namespace MG80ParameterTransferTool
                 Array.Clear(bySendData, 0, bySendData.Length);
 
                 /* 送信コマンド取得*/
-                iMakeByte = MakeSetCmdIOF(iDataM, iFrame, iSentNo, iDataL, ref bySendData);
+                iMakeByte = MakeSetCmdIOF(iDataM, iIoKind, iBitNum, iDataL, ref bySendData);
                 /* コマンド送信*/
                 ret = iSubSendRecvCmd(bySendData, iMakeByte);
             }
@@ -972,7 +972,7 @@ namespace MG80ParameterTransferTool
             // cDan1 names the value slot in the message, so iCnt must be 0 to 3 when it is used.
             string[] cDan1 = new string[] { "C1", "C2", "C3", "C4" };
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
-            int iDan = g_stCmdCntrl.iCmdSeqVal2 - 1;
+            int iKumi = g_stCmdCntrl.iCmdSeqVal2 - 1;
             int iCnt = g_stCmdCntrl.iCmdSeqVal3 - 1;
             long dValue1 = 0;
             // The two start values differ, so a slot outside 0 to 3 is never counted as a match.
@@ -980,20 +980,20 @@ namespace MG80ParameterTransferTool
             switch (iCnt)
             {
                 case 0:    /* C1 */
-                    dValue1 = g_stParamCompVal[iAxis, iDan].C1;
-                    dValue2 = g_stWorksCompVal[iAxis, iDan].C1;
+                    dValue1 = g_stParamCompVal[iAxis, iKumi].C1;
+                    dValue2 = g_stWorksCompVal[iAxis, iKumi].C1;
                     break;
                 case 1:    /* C2 */
-                    dValue1 = g_stParamCompVal[iAxis, iDan].C2;
-                    dValue2 = g_stWorksCompVal[iAxis, iDan].C2;
+                    dValue1 = g_stParamCompVal[iAxis, iKumi].C2;
+                    dValue2 = g_stWorksCompVal[iAxis, iKumi].C2;
                     break;
                 case 2:    /* C3 */
-                    dValue1 = g_stParamCompVal[iAxis, iDan].C3;
-                    dValue2 = g_stWorksCompVal[iAxis, iDan].C3;
+                    dValue1 = g_stParamCompVal[iAxis, iKumi].C3;
+                    dValue2 = g_stWorksCompVal[iAxis, iKumi].C3;
                     break;
                 case 3:    /* C4 */
-                    dValue1 = g_stParamCompVal[iAxis, iDan].C4;
-                    dValue2 = g_stWorksCompVal[iAxis, iDan].C4;
+                    dValue1 = g_stParamCompVal[iAxis, iKumi].C4;
+                    dValue2 = g_stWorksCompVal[iAxis, iKumi].C4;
                     break;
                 default:
                     break;
@@ -1022,15 +1022,15 @@ namespace MG80ParameterTransferTool
             string[] cDan1 = new string[] { "IN", "OUT" };
             string[] cDan2 = new string[] { "B0", "B1", "B2", "B3", "B4", "B5", "B6", "B7" };
             int iAxis = g_stCmdCntrl.iCmdSeqVal1;
-            int iFrame = g_stCmdCntrl.iCmdSeqVal2;
-            int iSentNo = g_stCmdCntrl.iCmdSeqVal3;
+            int iIoKind = g_stCmdCntrl.iCmdSeqVal2;
+            int iBitNum = g_stCmdCntrl.iCmdSeqVal3;
             // The two start values differ, so an entry number outside 0 to 7 never counts as a
             // match.
             string cValue1 = "X";
             string cValue2 = "Z";
-            if (0 == iFrame)
+            if (0 == iIoKind)
             {
-                switch (iSentNo)
+                switch (iBitNum)
                 {
                     case 0:    /* B0 */
                         cValue1 = g_stParamIN_IOM[iAxis].B0;
@@ -1070,7 +1070,7 @@ namespace MG80ParameterTransferTool
             }
             else
             {
-                switch (iSentNo)
+                switch (iBitNum)
                 {
                     case 0:    /* B0 */
                         cValue1 = g_stParamOUTIOM[iAxis].B0;
@@ -1117,7 +1117,7 @@ namespace MG80ParameterTransferTool
                 // For example, unit 1, the output map and entry 3 produce "Verify Error![IO
                 // Function::IO2,OUT,B3,5,X]".
                 backgroundWorker1.ReportProgress(
-                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![IO Function::" + cFrame1[iAxis] + "," + cDan1[iFrame] + "," + cDan2[iSentNo] + "," + cValue1 + "," + cValue2 + "]");
+                     (Int32)INVOKE_STATUS.INVOKE_STATUS_ERR, "Verify Error![IO Function::" + cFrame1[iAxis] + "," + cDan1[iIoKind] + "," + cDan2[iBitNum] + "," + cValue1 + "," + cValue2 + "]");
                 return DEF_E_ID_VERIFYERR;
             }
         }

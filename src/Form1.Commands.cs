@@ -785,11 +785,11 @@ namespace MG80ParameterTransferTool
                     Array.Copy(byRecvData, 11, byTmp, 0, 1);
                     string strPso = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp, 0, 1);
 
-                    int strHex;
+                    int iHex;
                     // Convert.ToInt32 with base 16 throws FormatException on a character that is
                     // not a hex digit, and nothing here catches it.
-                    strHex = System.Convert.ToInt32(strPso, 16);
-                    if (strHex < 0x10)
+                    iHex = System.Convert.ToInt32(strPso, 16);
+                    if (iHex < 0x10)
                     {
                         // The axis is kept as the received hex character, not as its number.
                         g_stParamAxisAdd[iSlotNo].strMainSign = strPol.Trim();
@@ -822,9 +822,9 @@ namespace MG80ParameterTransferTool
                     Array.Copy(byRecvData, 13, byTmp, 0, 1);
                     string strSpso = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp, 0, 1);
 
-                    int strHex;
-                    strHex = System.Convert.ToInt32(strSpso, 16);
-                    if (strHex < 0x10)
+                    int iHex;
+                    iHex = System.Convert.ToInt32(strSpso, 16);
+                    if (iHex < 0x10)
                     {
                         g_stParamAxisAdd[iSlotNo].strSubSign = strSpol.Trim();
                         g_stParamAxisAdd[iSlotNo].strSubAxis = strSpso.Trim();
@@ -987,13 +987,13 @@ namespace MG80ParameterTransferTool
 
             Int32 iSlotNo = g_stCmdCntrl.iCmdSeqVal1;
             Int32 iIoKind = g_stCmdCntrl.iCmdSeqVal2;
-            Int32 iBitString = g_stCmdCntrl.iCmdSeqVal3;
+            Int32 iBitNum = g_stCmdCntrl.iCmdSeqVal3;
 
             //送信データをクリア
             Array.Clear(bySendData, 0, bySendData.Length);
             // iCmdSeqVal1 is used both as the I/O number in the command and as the index into
             // g_stParamIN_IOM and g_stParamOUTIOM.
-            iLen = MakeGetCmdIOF(iSlotNo, iIoKind, iBitString, ref bySendData);
+            iLen = MakeGetCmdIOF(iSlotNo, iIoKind, iBitNum, ref bySendData);
             iResult = iSubSendRecvCmd(bySendData, iLen);
             if (iResult == DEF_E_ID_OK)
             {
@@ -1021,7 +1021,7 @@ namespace MG80ParameterTransferTool
                 if (iIoKind == 0)
                 {
                     // Bits outside 0 to 7 store nothing but still return 1.
-                    switch (iBitString)
+                    switch (iBitNum)
                     {
                         case 0:
                             g_stParamIN_IOM[iSlotNo].B0 = strIomo.Trim();
@@ -1051,7 +1051,7 @@ namespace MG80ParameterTransferTool
                 }
                 else
                 {
-                    switch (iBitString)
+                    switch (iBitNum)
                     {
                         case 0:
                             g_stParamOUTIOM[iSlotNo].B0 = strIomo.Trim();
