@@ -141,7 +141,7 @@ namespace MG80ParameterTransferTool
                 int iVal = Convert.ToInt32(strReadData, 10);
                 // Only 0 and 1 are accepted. A digit from 2 to 9 returns DEF_E_ID_PARAMERR and
                 // keeps the old unit.
-                if (2 > iVal)
+                if (eUnit_KIND_MAX > iVal)
                 {
                     // The digit is stored as text, so the unit verify is an exact string
                     // comparison with g_stWorksOther.UNT. For example, "1" matches "1" but not

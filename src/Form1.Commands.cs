@@ -671,7 +671,7 @@ namespace MG80ParameterTransferTool
                     // Only resolutions 1 to 6 are stored. Any other value, or a polarity other
                     // than '+' or '-', gives DEF_E_ID_PARAMERR and leaves the stored values as
                     // they were.
-                    if ((_inpResol >= 1) && (_inpResol <= 6))
+                    if ((_inpResol >= eIPRResol_0_1) && (_inpResol <= eIPRResol10_0))
                     {
                         g_stParamInpuresol[iSlotNo].strPol = strPol.Trim();
                         g_stParamInpuresol[iSlotNo].strResol = strPso.Trim();
@@ -711,7 +711,7 @@ namespace MG80ParameterTransferTool
 
                 Int32 _refUse = System.Int32.Parse(strRef);
                 // A single digit cannot be negative, so only 0 and 1 are accepted.
-                if (_refUse <= 1)
+                if (_refUse <= eUseOrg_ON)
                 {
                     g_stParamInpuresol[iSlotNo].strUseOrg = strRef.Trim();
                 }
@@ -745,7 +745,7 @@ namespace MG80ParameterTransferTool
 
                 Int32 _iCmpGet = System.Int32.Parse(strOpd);
                 // Only 0 to 3 are accepted.
-                if (_iCmpGet < 4)
+                if (_iCmpGet < eDISPKind_MAX)
                 {
                     g_stParamOutDat[iSlotNo].strOutDat = strOpd.Trim();
                 }
@@ -870,7 +870,7 @@ namespace MG80ParameterTransferTool
                 // The reply holds the one-based number 1 to 8 and is stored one-based, not as the
                 // zero-based value MakeSetCmdCMS takes.
                 Int32 _iThrCms = System.Int32.Parse(strCms);
-                if ((_iThrCms >= 1) && (_iThrCms <= 8))
+                if ((_iThrCms >= eCOMP_Kumi1) && (_iThrCms <= eCOMP_Kumi8))
                 {
                     g_stParamCompMde[iSlotNo].strKumi = strCms.Trim();
                 }
@@ -904,7 +904,7 @@ namespace MG80ParameterTransferTool
                 strCmm = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetString(byTmp, 0, 1);
 
                 Int32 _iThrCmm = System.Int32.Parse(strCmm);
-                if ((_iThrCmm == 0) || (_iThrCmm == 2) || (_iThrCmm == 4))
+                if ((_iThrCmm == eCOMP_Mode0) || (_iThrCmm == eCOMP_Mode2) || (_iThrCmm == eCOMP_Mode4))
                 {
                     g_stParamCompMde[iSlotNo].strDan = strCmm.Trim();
                 }
@@ -1009,7 +1009,7 @@ namespace MG80ParameterTransferTool
                     Int32 _iIomo = System.Convert.ToInt32(strIomo, 16);
                     // The limits of 15 for inputs and 8 for outputs mirror MakeSetCmdIOF, so 'E'
                     // is the highest input value and '7' the highest output value.
-                    Int32 _iFrange = (iIoKind == 0) ? (Int32)15 : (Int32)8;
+                    Int32 _iFrange = (iIoKind == 0) ? eIOFuncIN_KIND_MAX : eIOFuncOUT_KIND_MAX;
 
                     if (_iIomo >= _iFrange)
                     {
