@@ -199,12 +199,12 @@ namespace MG80ParameterTransferTool
                 // Input functions 0 to 9 go out as digits and 10 to 14 as 'A' to 'E'. Function 15
                 // and above goes out as 'X'.
                 byTmp[10] = (a_iFunc <= 9) ? (Byte)(a_iFunc + '0') :
-                    (a_iFunc < 15) ? (Byte)((a_iFunc - 10) + 'A') : (Byte)('X');
+                    (a_iFunc < eIOFuncIN_KIND_MAX) ? (Byte)((a_iFunc - 10) + 'A') : (Byte)('X');
             }
             else  //Output
             {
                 // Output functions 0 to 7 go out as digits, and 8 and above as 'X'.
-                byTmp[10] = (a_iFunc < 8) ? (Byte)(a_iFunc + '0') : (Byte)('X');
+                byTmp[10] = (a_iFunc < eIOFuncOUT_KIND_MAX) ? (Byte)(a_iFunc + '0') : (Byte)('X');
             }
 
             Array.Copy(byTmp, 0, byOutBuf, 0, byTmp.Length);   //データをコマンドバインド
